@@ -1,0 +1,30 @@
+using System.Runtime.Serialization;
+using System.ComponentModel.DataAnnotations;
+
+namespace cyvitix.telephony.contract.Models.FlowBuilder;
+
+/// <summary>
+/// Request to delete a flow step
+/// </summary>
+[DataContract]
+public class DeleteFlowStepRequest
+{
+    /// <summary>PBX flow ID</summary>
+    [DataMember(Order = 1)]
+    [Required]
+    public string PbxFlowId { get; set; } = string.Empty;
+
+    /// <summary>PBX step ID to delete</summary>
+    [DataMember(Order = 2)]
+    [Required]
+    public string PbxStepId { get; set; } = string.Empty;
+
+    /// <summary>PBX tenant identifier</summary>
+    [DataMember(Order = 3)]
+    [Required]
+    public string PbxTenantId { get; set; } = string.Empty;
+
+    /// <summary>Optional tenant code for the new service contract</summary>
+    [DataMember(Order = 4)]
+    public string? TenantCode { get; set; }
+}
