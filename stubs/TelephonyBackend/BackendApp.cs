@@ -1,0 +1,32 @@
+// Stand-in telephony back end: the gRPC host and the services it maps.
+using Microsoft.AspNetCore.Server.Kestrel.Core;
+using ProtoBuf.Grpc.Server;
+
+namespace TelephonyBackend;
+
+public static class BackendApp
+{
+    /// <summary>Above the 15 MB audio uploads the module sends.</summary>
+    public const int MaxMessageBytes = 16 * 1024 * 1024;
+
+    public static WebApplication Build(string[] args)
+    {
+        var builder = WebApplication.CreateBuilder(new WebApplicationOptions
+        {
+            Args = args,
+            ContentRootPath = AppContext.BaseDirectory,
+        });
+        // gRPC without TLS: every endpoint speaks HTTP/2 only.
+        builder.WebHost.ConfigureKestrel(kestrel => kestrel.ConfigureEndpointDefaults(endpoint => endpoint.Protocols = HttpProtocols.Http2));
+        builder.Services.AddCodeFirstGrpc(options =>
+        {
+            options.MaxReceiveMessageSize = MaxMessageBytes;
+            options.MaxSendMessageSize = MaxMessageBytes;
+        });
+        builder.Services.AddSingleton<PbxStore>();
+
+        var app = builder.Build();
+        app.MapGrpcService<TelephonyService>();
+        return app;
+    }
+}

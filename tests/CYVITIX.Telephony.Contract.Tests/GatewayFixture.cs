@@ -1,0 +1,67 @@
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using Gateway;
+using Microsoft.AspNetCore.Builder;
+using TelephonyBackend;
+using Xunit;
+
+namespace CYVITIX.Telephony.Contract.Tests;
+
+/// <summary>
+/// The stand-in back end on a loopback port and the gateway pointed at it, both on Kestrel, so a
+/// request goes through the controller, discovery and real gRPC.
+/// </summary>
+public sealed class GatewayFixture : IAsyncLifetime
+{
+    private WebApplication _backend;
+    private WebApplication _gateway;
+
+    public HttpClient Client { get; private set; }
+
+    public async Task InitializeAsync()
+    {
+        _backend = BackendApp.Build(["--urls=http://127.0.0.1:0"]);
+        await _backend.StartAsync();
+        (_gateway, Client) = await StartGatewayAsync(_backend.Urls.First());
+    }
+
+    /// <summary>A gateway whose discovery points at <paramref name="backendUrl"/> (empty: no back end).</summary>
+    public static async Task<(WebApplication, HttpClient)> StartGatewayAsync(string backendUrl)
+    {
+        var gateway = GatewayApp.Build(["--urls=http://127.0.0.1:0", $"--Discovery:CYVITIX.Telephony={backendUrl}"]);
+        await gateway.StartAsync();
+        var client = new HttpClient { BaseAddress = new Uri(gateway.Urls.First()) };
+        client.DefaultRequestHeaders.Add("X-User-Id", "u1");
+        client.DefaultRequestHeaders.Add("X-User-Email", "u1@acme.test");
+        client.DefaultRequestHeaders.Add("X-Tenant-Code", "acme");
+        return (gateway, client);
+    }
+
+    public async Task DisposeAsync()
+    {
+        await _gateway.DisposeAsync();
+        await _backend.DisposeAsync();
+    }
+}
+
+[CollectionDefinition(Name)]
+public sealed class GatewayCollection : ICollectionFixture<GatewayFixture>
+{
+    public const string Name = "gateway";
+}
+
+public static class Http
+{
+    /// <summary>Sends a request and returns the status and the JSON body (null when empty or not JSON).</summary>
+    public static async Task<(int Status, JsonNode Body)> SendAsync(this HttpClient client, HttpMethod method, string url, object body = null)
+    {
+        using var request = new HttpRequestMessage(method, url);
+        if (body != null)
+            request.Content = body as HttpContent ?? JsonContent.Create(body);
+        using var response = await client.SendAsync(request);
+        var text = await response.Content.ReadAsStringAsync();
+        JsonNode json = null;
+        try { json = text.Length > 0 ? JsonNode.Parse(text) : null; } catch (System.Text.Json.JsonException) { json = JsonValue.Create(text); }
+        return ((int)response.StatusCode, json);
+    }
+}
