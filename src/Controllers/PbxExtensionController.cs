@@ -17,6 +17,7 @@ namespace cyvitix.telephony.contract.Controllers
     /// pbx-lookup extension combobox.
     /// </summary>
     [Authorize]
+    [Route("api/v1/pbx/extensions")]
     public class PbxExtensionController : ApiController
     {
         /// <summary>

@@ -38,6 +38,8 @@ namespace CYVITIX.Service.Base.Services.Discovery
 
         private static readonly ConcurrentDictionary<string, GrpcChannel> Channels = new();
 
+        protected IServiceProvider Services { get; } = services;
+
         public abstract string ServiceName { get; }
 
         public abstract Task<T> GetServiceAsync(CancellationToken cancellationToken = default);

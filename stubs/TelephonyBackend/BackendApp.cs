@@ -27,6 +27,13 @@ public static class BackendApp
 
         var app = builder.Build();
         app.MapGrpcService<TelephonyService>();
+        app.MapGrpcService<AnnouncementService>();
+        app.MapGrpcService<TimeGroupService>();
+        app.MapGrpcService<VoicemailBoxService>();
+        app.MapGrpcService<PhoneNumberService>();
+        app.MapGrpcService<PbxUserService>();
+        app.MapGrpcService<ExtensionService>();
+        app.MapGrpcService<FlowService>();
         return app;
     }
 }

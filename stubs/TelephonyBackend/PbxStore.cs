@@ -7,6 +7,19 @@ using CYVITIX.Service.Base.Models;
 
 namespace TelephonyBackend;
 
+/// <summary>A stored PBX record of one tenant.</summary>
+public abstract class Record
+{
+    public string Id { get; set; }
+    public string PbxTenantId { get; set; }
+    public string TenantCode { get; set; }
+    public DateTime CreatedAt { get; set; }
+    public DateTime? UpdatedAt { get; set; }
+
+    /// <summary>The ids of other records this one names; a named record is in use.</summary>
+    public virtual IEnumerable<string> References => [];
+}
+
 public sealed class PbxStore
 {
     private readonly ConcurrentDictionary<Type, object> _tables = new();
@@ -17,6 +30,33 @@ public sealed class PbxStore
     /// <summary>The records of one kind, by id.</summary>
     public ConcurrentDictionary<string, T> Table<T>() =>
         (ConcurrentDictionary<string, T>)_tables.GetOrAdd(typeof(T), _ => new ConcurrentDictionary<string, T>());
+
+    /// <summary>Stores a new record under a new id; a tenant id or code left out is filled from the stored tenant.</summary>
+    public T Add<T>(T record, string prefix) where T : Record
+    {
+        record.Id = NewId(prefix);
+        var tenant = TelephonyService.FindTenant(this, string.IsNullOrEmpty(record.PbxTenantId) ? record.TenantCode : record.PbxTenantId);
+        record.PbxTenantId = string.IsNullOrEmpty(record.PbxTenantId) ? tenant?.Id : record.PbxTenantId;
+        record.TenantCode = string.IsNullOrEmpty(record.TenantCode) ? tenant?.Code : record.TenantCode;
+        record.CreatedAt = DateTime.UtcNow;
+        Table<T>()[record.Id] = record;
+        return record;
+    }
+
+    public T Find<T>(string id) where T : Record =>
+        id != null && Table<T>().TryGetValue(id, out var record) ? record : null;
+
+    /// <summary>The records of a tenant, by its id or else by its code (all when neither is given), oldest first.</summary>
+    public IEnumerable<T> OfTenant<T>(string pbxTenantId, string tenantCode = null) where T : Record =>
+        Table<T>().Values
+            .Where(r => !string.IsNullOrEmpty(pbxTenantId) ? r.PbxTenantId == pbxTenantId
+                : string.IsNullOrEmpty(tenantCode) || string.Equals(r.TenantCode, tenantCode, StringComparison.OrdinalIgnoreCase))
+            .OrderBy(r => r.CreatedAt);
+
+    /// <summary>True when a stored record of any kind names <paramref name="id"/>.</summary>
+    public bool IsInUse(string id) =>
+        _tables.Values.SelectMany(table => ((System.Collections.IDictionary)table).Values.OfType<Record>())
+            .Any(record => record.References.Contains(id));
 }
 
 /// <summary>Answers shared by the stand-in services.</summary>
@@ -31,6 +71,9 @@ public static class Reply
     public static Task<GenericResponse<T>> NotFound<T>(string what, string id) =>
         Fail<T>("NOT_FOUND", $"{what} '{id}' was not found.");
 
+    public static Task<GenericResponse<T>> InUse<T>(string what, string id) =>
+        Fail<T>("PBX_ASSET_IN_USE", $"{what} '{id}' is in use by another record.");
+
     public static Task<GenericResponse<T>> Unimplemented<T>() =>
         throw new RpcException(new Status(StatusCode.Unimplemented, "The stand-in back end does not serve this operation."));
 
@@ -41,6 +84,10 @@ public static class Reply
         var size = pageSize > 0 ? pageSize : all.Count;
         return (all.Skip(Math.Max(page - 1, 0) * size).Take(size).ToList(), all.Count);
     }
+
+    /// <summary>True when <paramref name="value"/> holds <paramref name="search"/>, ignoring case; no search matches all.</summary>
+    public static bool Matches(string search, params string[] values) =>
+        string.IsNullOrEmpty(search) || values.Any(v => v?.Contains(search, StringComparison.OrdinalIgnoreCase) == true);
 
     /// <summary>A metadata value that the module's ConfigureCallContext forwarded.</summary>
     public static string Caller(CallContext context, string key) => context.RequestHeaders?.GetValue(key);
