@@ -16,6 +16,7 @@ namespace cyvitix.telephony.contract.Controllers;
 /// Every endpoint here requires an authenticated caller; no action opts out.
 /// </summary>
 [Authorize]
+[Route("api/v1/pbx/flow-builder")]
 public class PbxFlowBuilderController : ApiController
 {
     /// <summary>

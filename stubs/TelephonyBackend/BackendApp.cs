@@ -24,6 +24,7 @@ public static class BackendApp
             options.MaxSendMessageSize = MaxMessageBytes;
         });
         builder.Services.AddSingleton<PbxStore>();
+        builder.Services.AddSingleton(provider => PbxState.Load(builder.Configuration, builder.Environment));
 
         var app = builder.Build();
         app.MapGrpcService<TelephonyService>();
@@ -34,6 +35,7 @@ public static class BackendApp
         app.MapGrpcService<PbxUserService>();
         app.MapGrpcService<ExtensionService>();
         app.MapGrpcService<FlowService>();
+        app.MapGrpcService<FlowBuilderService>();
         return app;
     }
 }

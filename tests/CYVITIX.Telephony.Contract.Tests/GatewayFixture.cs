@@ -16,11 +16,25 @@ public sealed class GatewayFixture : IAsyncLifetime
     private WebApplication _backend;
     private WebApplication _gateway;
 
+    /// <summary>The PBX facts the back end reads: its flow applications, ...</summary>
+    public const string PbxState = """
+        {
+          "applications": [
+            { "application": "Dial", "description": "Rings an extension", "enabled": true, "displayOrder": 2 },
+            { "application": "Voicemail", "description": "Takes a voicemail", "enabled": true, "stopsFlow": true, "displayOrder": 1 },
+            { "application": "Agi", "description": "Runs a script", "enabled": false, "requiresAgi": true }
+          ]
+        }
+        """;
+
+    private readonly string _stateFile = Path.Combine(Path.GetTempPath(), $"pbx-state-{Guid.NewGuid():N}.json");
+
     public HttpClient Client { get; private set; }
 
     public async Task InitializeAsync()
     {
-        _backend = BackendApp.Build(["--urls=http://127.0.0.1:0"]);
+        await File.WriteAllTextAsync(_stateFile, PbxState);
+        _backend = BackendApp.Build(["--urls=http://127.0.0.1:0", $"--PbxState={_stateFile}"]);
         await _backend.StartAsync();
         (_gateway, Client) = await StartGatewayAsync(_backend.Urls.First());
     }
@@ -41,6 +55,7 @@ public sealed class GatewayFixture : IAsyncLifetime
     {
         await _gateway.DisposeAsync();
         await _backend.DisposeAsync();
+        File.Delete(_stateFile);
     }
 }
 
