@@ -36,6 +36,10 @@ public static class BackendApp
         app.MapGrpcService<ExtensionService>();
         app.MapGrpcService<FlowService>();
         app.MapGrpcService<FlowBuilderService>();
+        app.MapGrpcService<QueueService>();
+        app.MapGrpcService<RingGroupService>();
+        app.MapGrpcService<ShortCodeMappingService>();
+        app.MapGrpcService<MohClassService>();
         return app;
     }
 }

@@ -2,6 +2,8 @@
 // that the setting PbxState names (no setting or no file: none).
 using System.Text.Json;
 using cyvitix.telephony.contract.Models.FlowBuilder;
+using cyvitix.telephony.contract.Models.Presence;
+using cyvitix.telephony.contract.Models.Queue;
 
 namespace TelephonyBackend;
 
@@ -9,6 +11,14 @@ public sealed class PbxState
 {
     /// <summary>The step applications the PBX offers.</summary>
     public List<FlowApplicationDto> Applications { get; set; } = [];
+
+    /// <summary>Registration and call state by extension number; an extension not listed has none.</summary>
+    public List<ExtensionPresenceDto> Presence { get; set; } = [];
+
+    /// <summary>The callers waiting in each queue, by queue name.</summary>
+    public Dictionary<string, List<QueueCallerDto>> QueueCallers { get; set; } = [];
+
+    public ExtensionPresenceDto PresenceOf(string extensionNumber) => Presence.FirstOrDefault(p => p.Extension == extensionNumber);
 
     public static PbxState Load(IConfiguration configuration, IHostEnvironment environment)
     {

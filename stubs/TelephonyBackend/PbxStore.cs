@@ -74,8 +74,11 @@ public static class Reply
     public static Task<GenericResponse<T>> InUse<T>(string what, string id) =>
         Fail<T>("PBX_ASSET_IN_USE", $"{what} '{id}' is in use by another record.");
 
-    public static Task<GenericResponse<T>> Unimplemented<T>() =>
-        throw new RpcException(new Status(StatusCode.Unimplemented, "The stand-in back end does not serve this operation."));
+    public static Task<GenericResponse<T>> Unimplemented<T>() => throw UnimplementedError();
+
+    /// <summary>The answer to an operation that no controller calls.</summary>
+    public static RpcException UnimplementedError() =>
+        new(new Status(StatusCode.Unimplemented, "The stand-in back end does not serve this operation."));
 
     /// <summary>One page of items (pages count from 1) and the total before paging.</summary>
     public static (List<T> Items, int Total) Page<T>(IEnumerable<T> items, int page, int pageSize)
@@ -88,6 +91,24 @@ public static class Reply
     /// <summary>True when <paramref name="value"/> holds <paramref name="search"/>, ignoring case; no search matches all.</summary>
     public static bool Matches(string search, params string[] values) =>
         string.IsNullOrEmpty(search) || values.Any(v => v?.Contains(search, StringComparison.OrdinalIgnoreCase) == true);
+
+    /// <summary>
+    /// Copies to <paramref name="target"/> each value of <paramref name="source"/> that was sent (not
+    /// null, not an empty string) and that a property of the same name and type can hold.
+    /// </summary>
+    public static T Apply<T>(object source, T target)
+    {
+        foreach (var property in source.GetType().GetProperties())
+        {
+            var value = property.GetValue(source);
+            var to = typeof(T).GetProperty(property.Name);
+            if (value is null or "" || to is not { CanWrite: true } || !to.PropertyType.IsInstanceOfType(value))
+                continue;
+            to.SetValue(target, value);
+        }
+
+        return target;
+    }
 
     /// <summary>A metadata value that the module's ConfigureCallContext forwarded.</summary>
     public static string Caller(CallContext context, string key) => context.RequestHeaders?.GetValue(key);

@@ -16,14 +16,24 @@ public sealed class GatewayFixture : IAsyncLifetime
     private WebApplication _backend;
     private WebApplication _gateway;
 
-    /// <summary>The PBX facts the back end reads: its flow applications, ...</summary>
+    /// <summary>The PBX facts the back end reads: flow applications, presence, queue callers, ...</summary>
     public const string PbxState = """
         {
           "applications": [
             { "application": "Dial", "description": "Rings an extension", "enabled": true, "displayOrder": 2 },
             { "application": "Voicemail", "description": "Takes a voicemail", "enabled": true, "stopsFlow": true, "displayOrder": 1 },
             { "application": "Agi", "description": "Runs a script", "enabled": false, "requiresAgi": true }
-          ]
+          ],
+          "presence": [
+            { "extension": "4000", "registrationState": "Registered", "callState": "Idle" },
+            { "extension": "4001", "registrationState": "Registered", "callState": "InCall" }
+          ],
+          "queueCallers": {
+            "Support": [
+              { "callerId": "c2", "callerNumber": "+15550102", "position": 2, "waitTime": 30 },
+              { "callerId": "c1", "callerNumber": "+15550101", "position": 1, "waitTime": 90 }
+            ]
+          }
         }
         """;
 
