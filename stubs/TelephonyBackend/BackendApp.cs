@@ -40,6 +40,9 @@ public static class BackendApp
         app.MapGrpcService<RingGroupService>();
         app.MapGrpcService<ShortCodeMappingService>();
         app.MapGrpcService<MohClassService>();
+        app.MapGrpcService<SupervisorService>();
+        app.MapGrpcService<RocketCellService>();
+        app.MapGrpcService<VoipRocketPbxService>();
         return app;
     }
 }

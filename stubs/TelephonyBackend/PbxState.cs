@@ -4,6 +4,7 @@ using System.Text.Json;
 using cyvitix.telephony.contract.Models.FlowBuilder;
 using cyvitix.telephony.contract.Models.Presence;
 using cyvitix.telephony.contract.Models.Queue;
+using cyvitix.telephony.contract.Models.Supervisor;
 
 namespace TelephonyBackend;
 
@@ -17,6 +18,9 @@ public sealed class PbxState
 
     /// <summary>The callers waiting in each queue, by queue name.</summary>
     public Dictionary<string, List<QueueCallerDto>> QueueCallers { get; set; } = [];
+
+    /// <summary>The calls in progress; a terminated call leaves the list.</summary>
+    public List<ActiveCallDto> ActiveCalls { get; set; } = [];
 
     public ExtensionPresenceDto PresenceOf(string extensionNumber) => Presence.FirstOrDefault(p => p.Extension == extensionNumber);
 

@@ -28,6 +28,10 @@ public sealed class GatewayFixture : IAsyncLifetime
             { "extension": "4000", "registrationState": "Registered", "callState": "Idle" },
             { "extension": "4001", "registrationState": "Registered", "callState": "InCall" }
           ],
+          "activeCalls": [
+            { "pbxTenantId": "t-sup", "pbxCdrId": "cdr-a", "activeCallId": "call-a", "callerNumber": "+15550201", "agentExtension": "4000", "direction": "inbound" },
+            { "pbxTenantId": "t-sup", "pbxCdrId": "cdr-b", "activeCallId": "call-b", "callerNumber": "+15550202", "agentExtension": "4001", "direction": "outbound" }
+          ],
           "queueCallers": {
             "Support": [
               { "callerId": "c2", "callerNumber": "+15550102", "position": 2, "waitTime": 30 },
