@@ -43,6 +43,11 @@ public static class BackendApp
         app.MapGrpcService<SupervisorService>();
         app.MapGrpcService<RocketCellService>();
         app.MapGrpcService<VoipRocketPbxService>();
+        app.MapGrpcService<BlacklistService>();
+        app.MapGrpcService<CallerRouteService>();
+        app.MapGrpcService<CdrService>();
+        app.MapGrpcService<PbxDashboardService>();
+        app.MapGrpcService<PresenceService>();
         return app;
     }
 }

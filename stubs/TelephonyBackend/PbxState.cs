@@ -1,6 +1,7 @@
 // Stand-in telephony back end: the PBX facts that no endpoint creates, read from the JSON file
 // that the setting PbxState names (no setting or no file: none).
 using System.Text.Json;
+using cyvitix.telephony.contract.Models.Cdr;
 using cyvitix.telephony.contract.Models.FlowBuilder;
 using cyvitix.telephony.contract.Models.Presence;
 using cyvitix.telephony.contract.Models.Queue;
@@ -18,6 +19,9 @@ public sealed class PbxState
 
     /// <summary>The callers waiting in each queue, by queue name.</summary>
     public Dictionary<string, List<QueueCallerDto>> QueueCallers { get; set; } = [];
+
+    /// <summary>The call detail records of finished calls.</summary>
+    public List<CdrDto> CallRecords { get; set; } = [];
 
     /// <summary>The calls in progress; a terminated call leaves the list.</summary>
     public List<ActiveCallDto> ActiveCalls { get; set; } = [];

@@ -26,11 +26,22 @@ public sealed class GatewayFixture : IAsyncLifetime
           ],
           "presence": [
             { "extension": "4000", "registrationState": "Registered", "callState": "Idle" },
-            { "extension": "4001", "registrationState": "Registered", "callState": "InCall" }
+            { "extension": "4001", "registrationState": "Registered", "callState": "InCall" },
+            { "extension": "7001", "registrationState": "Unregistered", "callState": "Idle" }
           ],
           "activeCalls": [
             { "pbxTenantId": "t-sup", "pbxCdrId": "cdr-a", "activeCallId": "call-a", "callerNumber": "+15550201", "agentExtension": "4000", "direction": "inbound" },
-            { "pbxTenantId": "t-sup", "pbxCdrId": "cdr-b", "activeCallId": "call-b", "callerNumber": "+15550202", "agentExtension": "4001", "direction": "outbound" }
+            { "pbxTenantId": "t-sup", "pbxCdrId": "cdr-b", "activeCallId": "call-b", "callerNumber": "+15550202", "agentExtension": "4001", "direction": "outbound" },
+            { "pbxTenantId": "t-dash", "activeCallId": "call-d1", "agentExtension": "100", "startTime": "2026-12-03T12:00:00Z" },
+            { "pbxTenantId": "t-dash", "activeCallId": "call-d2", "agentExtension": "101", "startTime": "2026-12-03T12:05:00Z" },
+            { "pbxTenantId": "t-dash", "activeCallId": "call-d3", "agentExtension": "102", "startTime": "2026-12-03T12:10:00Z" }
+          ],
+          "callRecords": [
+            { "pbxCdrId": "cdr-1", "callUid": "uid-1", "linkId": "link-1", "pbxTenantId": "t-cdr", "startTime": "2026-12-01T09:00:00Z", "duration": 60, "direction": "inbound", "clidIn": "+15550301", "dnidIn": "800", "callStatus": "ANSWERED", "isRecorded": true },
+            { "pbxCdrId": "cdr-2", "callUid": "uid-2", "linkId": "link-1", "pbxTenantId": "t-cdr", "startTime": "2026-12-01T09:05:00Z", "duration": 10, "direction": "outbound", "clidIn": "1000", "dnidIn": "+15550999", "callStatus": "NO ANSWER" },
+            { "pbxCdrId": "cdr-3", "callUid": "uid-3", "linkId": "link-3", "pbxTenantId": "t-cdr", "startTime": "2026-12-02T10:00:00Z", "duration": 200, "direction": "inbound", "clidIn": "+15550302", "dnidIn": "800", "callStatus": "ANSWERED" },
+            { "pbxCdrId": "cdr-4", "callUid": "uid-4", "pbxTenantId": "t-dash", "startTime": "2026-12-03T10:00:00Z", "duration": 30, "direction": "inbound" },
+            { "pbxCdrId": "cdr-5", "callUid": "uid-5", "pbxTenantId": "t-dash", "startTime": "2026-12-03T11:00:00Z", "duration": 40, "direction": "inbound" }
           ],
           "queueCallers": {
             "Support": [
