@@ -40,8 +40,8 @@ namespace cyvitix.telephony.contract.Models.Cdr
     }
 
     /// <summary>
-    /// Summary is an object-valued dictionary, and protobuf-net cannot serialize object values
-    /// directly.
+    /// Summary is an object-valued dictionary, which protobuf-net cannot serialize directly, so
+    /// this response travels as its JSON text (see ContractModel).
     /// </summary>
     [DataContract]
     public class GetCdrSummaryResponse

@@ -4,8 +4,8 @@ using ProtoBuf;
 namespace cyvitix.telephony.contract.Models.Supervisor;
 
 /// <summary>
-/// Listen, whisper, barge and recording inclusion default to true. A false value is not serialized,
-/// and on read the constructor default of true can come back.
+/// Listen, whisper, barge and recording inclusion default to true. ContractModel makes true their
+/// wire default, so a false value is sent and read back as false.
 /// </summary>
 [DataContract]
 public class SupervisorConfigDto

@@ -44,8 +44,8 @@ public class CreateTenantResponse
     public string? ErrorMessage { get; set; }
 
     /// <summary>
-    /// The value type is object, which the protobuf serializer cannot map without extra
-    /// configuration.
+    /// The value type is object, which the protobuf serializer cannot map, so this response
+    /// travels as its JSON text (see ContractModel).
     /// </summary>
     [DataMember(Order = 12)]
     public Dictionary<string, object>? Metadata { get; set; }
