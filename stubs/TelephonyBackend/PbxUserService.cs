@@ -211,7 +211,7 @@ public sealed class ExtensionService(PbxStore store) : IExtensionService
                 DndEnabled = e.DndEnabled, Enabled = e.Enabled, CreatedAt = e.CreatedAt, UpdatedAt = e.UpdatedAt,
             }).ToList(),
             TotalCount = total, Page = request.Page, PageSize = request.PageSize,
-            PbxTenantId = TelephonyService.FindTenant(store, request.TenantCode ?? string.Empty)?.Id,
+            PbxTenantId = TelephonyService.FindTenant(store, request.TenantCode)?.Id,
         }, total);
     }
 }

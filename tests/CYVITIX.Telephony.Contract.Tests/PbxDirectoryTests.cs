@@ -61,6 +61,19 @@ public class PbxDirectoryTests(GatewayFixture fixture)
     }
 
     [Fact]
+    public async Task AudioPastGrpcsDefaultLimitPassesAndAudioPastTheCapIsRefused()
+    {
+        static byte[] WavOf(int megabytes) => [.. Wav, .. new byte[megabytes * 1024 * 1024]];
+
+        var (status, _) = await _client.SendAsync(HttpMethod.Post, "api/v1/PbxAnnouncement/upload", Form("t-big", "long.wav", WavOf(6)));
+        Assert.Equal(200, status);
+
+        var (refused, body) = await _client.SendAsync(HttpMethod.Post, "api/v1/PbxAnnouncement/upload", Form("t-big", "huge.wav", WavOf(17)));
+        Assert.Equal(400, refused);
+        Assert.Equal("Audio file too large", (string)body["error"]["title"]);
+    }
+
+    [Fact]
     public async Task AnAnnouncementOrTimeGroupThatARecordNamesCannotBeDeleted()
     {
         var (_, body) = await _client.SendAsync(HttpMethod.Post, "api/v1/PbxAnnouncement",
