@@ -12,13 +12,11 @@ namespace TelephonyBackend;
 
 public sealed class CdrService(PbxState state) : ICdrService
 {
-    private static bool Is(string value, string expected) => string.Equals(value, expected, StringComparison.OrdinalIgnoreCase);
-
     /// <summary>The tenant's records in a direction and start window (each left out when null), newest first.</summary>
     private IEnumerable<CdrDto> Records(string pbxTenantId, string direction, DateTime? startFrom, DateTime? startTo) =>
         state.CallRecords
             .Where(r => pbxTenantId == null || r.PbxTenantId == pbxTenantId)
-            .Where(r => direction == null || Is(r.Direction, direction))
+            .Where(r => direction == null || Reply.Is(r.Direction, direction))
             .Where(r => startFrom == null || r.StartTime >= startFrom.Value.ToUniversalTime())
             .Where(r => startTo == null || r.StartTime <= startTo.Value.ToUniversalTime())
             .OrderByDescending(r => r.StartTime);
@@ -28,7 +26,7 @@ public sealed class CdrService(PbxState state) : ICdrService
         var records = Records(request.PbxTenantId, request.Direction, request.StartFrom, request.StartTo)
             .Where(r => request.ClidIn == null || r.ClidIn?.Contains(request.ClidIn) == true)
             .Where(r => request.DnidIn == null || r.DnidIn?.Contains(request.DnidIn) == true)
-            .Where(r => request.CallStatus == null || Is(r.CallStatus, request.CallStatus))
+            .Where(r => request.CallStatus == null || Reply.Is(r.CallStatus, request.CallStatus))
             .Where(r => request.MinDuration == null || r.Duration >= request.MinDuration)
             .Where(r => request.MaxDuration == null || r.Duration <= request.MaxDuration);
         var (items, total) = Reply.Page(records, request.Page, request.PageSize);
@@ -90,11 +88,9 @@ public sealed class PbxDashboardService(PbxState state) : IPbxDashboardService
 
 public sealed class PresenceService(PbxStore store, PbxState state) : IPresenceService
 {
-    private static bool Is(string value, string expected) => string.Equals(value, expected, StringComparison.OrdinalIgnoreCase);
+    private static bool Online(ExtensionPresenceDto presence) => Reply.Is(presence.RegistrationState, "Registered");
 
-    private static bool Online(ExtensionPresenceDto presence) => Is(presence.RegistrationState, "Registered");
-
-    private static bool Available(ExtensionPresenceDto presence) => Online(presence) && !Is(presence.CallState, "InCall") && !Is(presence.CallState, "Ringing");
+    private static bool Available(ExtensionPresenceDto presence) => Online(presence) && !Reply.Is(presence.CallState, "InCall") && !Reply.Is(presence.CallState, "Ringing");
 
     /// <summary>The tenant's stored extensions, each with the state the PBX state file gives it, or none.</summary>
     private List<ExtensionPresenceDto> Presence(string tenantCode) =>
@@ -118,7 +114,7 @@ public sealed class PresenceService(PbxStore store, PbxState state) : IPresenceS
             Summary = new TenantPresenceSummaryDto
             {
                 TenantCode = request.TenantCode, Total = extensions.Count, Online = online, Offline = extensions.Count - online,
-                InCall = extensions.Count(p => Is(p.CallState, "InCall")), Available = extensions.Count(Available), Extensions = extensions,
+                InCall = extensions.Count(p => Reply.Is(p.CallState, "InCall")), Available = extensions.Count(Available), Extensions = extensions,
             },
         });
     }

@@ -88,6 +88,9 @@ public static class Reply
         return (all.Skip(Math.Max(page - 1, 0) * size).Take(size).ToList(), all.Count);
     }
 
+    /// <summary>True when two PBX state names (directions, call states, ...) are the same, ignoring case.</summary>
+    public static bool Is(string value, string expected) => string.Equals(value, expected, StringComparison.OrdinalIgnoreCase);
+
     /// <summary>True when <paramref name="value"/> holds <paramref name="search"/>, ignoring case; no search matches all.</summary>
     public static bool Matches(string search, params string[] values) =>
         string.IsNullOrEmpty(search) || values.Any(v => v?.Contains(search, StringComparison.OrdinalIgnoreCase) == true);

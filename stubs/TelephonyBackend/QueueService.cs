@@ -233,8 +233,6 @@ public sealed class QueueService(PbxStore store, PbxState state) : IQueueService
         (state.QueueCallers.GetValueOrDefault(queue.Settings.Name ?? string.Empty) ?? state.QueueCallers.GetValueOrDefault(queue.Id) ?? [])
             .OrderBy(c => c.Position).ToList();
 
-    private static bool Is(string value, string expected) => string.Equals(value, expected, StringComparison.OrdinalIgnoreCase);
-
     private QueueLiveStatsDto LiveStats(Queue queue)
     {
         var callers = Callers(queue);
@@ -243,8 +241,8 @@ public sealed class QueueService(PbxStore store, PbxState state) : IQueueService
         {
             CallsWaiting = callers.Count, AvgWaitTime = callers.Count == 0 ? 0 : (int)callers.Average(c => c.WaitTime),
             LongestWait = callers.Select(c => c.WaitTime).DefaultIfEmpty(0).Max(), AgentsTotal = agents.Count,
-            AgentsPaused = agents.Count(a => a.Paused == true), AgentsInCall = agents.Count(a => Is(a.CallState, "InCall")),
-            AgentsAvailable = agents.Count(a => a.Enabled && a.Paused != true && Is(a.RegistrationState, "Registered") && !Is(a.CallState, "InCall")),
+            AgentsPaused = agents.Count(a => a.Paused == true), AgentsInCall = agents.Count(a => Reply.Is(a.CallState, "InCall")),
+            AgentsAvailable = agents.Count(a => a.Enabled && a.Paused != true && Reply.Is(a.RegistrationState, "Registered") && !Reply.Is(a.CallState, "InCall")),
         };
     }
 

@@ -121,8 +121,6 @@ public sealed class SupervisorService(PbxStore store, PbxState state) : ISupervi
         return Reply.Ok(new GetSupervisorLogsResponse { Logs = items, TotalCount = total, Page = request.Page, PageSize = request.PageSize }, total);
     }
 
-    private static bool Is(string value, string expected) => string.Equals(value, expected, StringComparison.OrdinalIgnoreCase);
-
     private List<ActiveCallDto> Calls(Func<ActiveCallDto, bool> filter)
     {
         lock (state.ActiveCalls)
@@ -135,8 +133,8 @@ public sealed class SupervisorService(PbxStore store, PbxState state) : ISupervi
     {
         var calls = Calls(c => (request.PbxTenantId == null || c.PbxTenantId == request.PbxTenantId)
             && (request.AgentExtension == null || c.AgentExtension == request.AgentExtension)
-            && (request.CallState == null || Is(c.CallState, request.CallState))
-            && (request.Direction == null || Is(c.Direction, request.Direction)));
+            && (request.CallState == null || Reply.Is(c.CallState, request.CallState))
+            && (request.Direction == null || Reply.Is(c.Direction, request.Direction)));
         return Reply.Ok(new GetActiveCallsResponse { Calls = calls, TotalCount = calls.Count }, calls.Count);
     }
 
