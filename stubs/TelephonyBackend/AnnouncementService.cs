@@ -59,7 +59,7 @@ public sealed class AnnouncementService(PbxStore store) : IAnnouncementService
         var announcement = !string.IsNullOrEmpty(request.PbxAnnouncementId)
             ? store.Find<Announcement>(request.PbxAnnouncementId)
             : store.OfTenant<Announcement>(request.PbxTenantId, request.TenantCode)
-                .FirstOrDefault(a => string.Equals(a.Type, request.AnnouncementType, StringComparison.OrdinalIgnoreCase));
+                .FirstOrDefault(a => Reply.Is(a.Type, request.AnnouncementType));
         if (announcement == null)
             return Reply.NotFound<GetAnnouncementResponse>("Announcement", request.PbxAnnouncementId ?? request.AnnouncementType);
         return Reply.Ok(new GetAnnouncementResponse

@@ -116,8 +116,8 @@ public sealed class BlacklistService(PbxStore store) : IBlacklistService
     {
         var entries = store.Table<HighRiskEntry>().Values.OrderBy(e => e.CreatedAt).Select(e => e.Settings)
             .Where(e => e.PbxTenantId == null ? request.IncludeSystem : request.PbxTenantId == null || e.PbxTenantId == request.PbxTenantId)
-            .Where(e => request.Direction == null || string.Equals(e.Direction, request.Direction, StringComparison.OrdinalIgnoreCase)
-                || string.Equals(e.Direction, "both", StringComparison.OrdinalIgnoreCase))
+            .Where(e => request.Direction == null || Reply.Is(e.Direction, request.Direction)
+                || Reply.Is(e.Direction, "both"))
             .Where(e => request.Enabled == null || e.Enabled == request.Enabled);
         var (items, total) = Reply.Page(entries, request.Page, request.PageSize);
         return Reply.Ok(new GetAllHighRiskBlacklistsResponse { Entries = items, TotalCount = total, Page = request.Page, PageSize = request.PageSize }, total);

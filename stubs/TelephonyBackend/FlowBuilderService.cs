@@ -171,7 +171,7 @@ public sealed class FlowBuilderService(PbxStore store, PbxState state) : ICallFl
     }
 
     private FlowApplicationDto FindApplication(string name) =>
-        state.Applications.FirstOrDefault(a => string.Equals(a.Application, name, StringComparison.OrdinalIgnoreCase));
+        state.Applications.FirstOrDefault(a => Reply.Is(a.Application, name));
 
     public Task<GenericResponse<ValidateFlowDefinitionResponse>> ValidateFlowDefinition(SaveFlowDefinitionRequest request, CallContext context = default)
     {
@@ -238,11 +238,15 @@ public sealed class FlowBuilderService(PbxStore store, PbxState state) : ICallFl
         return errors;
     }
 
+    /// <summary>The answer to a save or replace of a definition that validation refuses.</summary>
+    private static Task<GenericResponse<T>> Refused<T>(List<FlowDefinitionValidationError> errors) =>
+        Reply.Fail<T>("INVALID_FLOW_DEFINITION", string.Join(" ", errors.Select(e => $"{e.Path}: {e.Message}")));
+
     public Task<GenericResponse<SaveFlowDefinitionResponse>> SaveFlowDefinition(SaveFlowDefinitionRequest request, CallContext context = default)
     {
         var errors = Validate(request);
         if (errors.Count > 0)
-            return Reply.Fail<SaveFlowDefinitionResponse>("INVALID_FLOW_DEFINITION", string.Join(" ", errors.Select(e => $"{e.Path}: {e.Message}")));
+            return Refused<SaveFlowDefinitionResponse>(errors);
         var saved = Save(request);
         return Reply.Ok(new SaveFlowDefinitionResponse
         {
@@ -323,7 +327,7 @@ public sealed class FlowBuilderService(PbxStore store, PbxState state) : ICallFl
         var definition = request.Definition;
         var errors = Validate(definition);
         if (errors.Count > 0)
-            return Reply.Fail<ReplaceFlowDefinitionResponse>("INVALID_FLOW_DEFINITION", string.Join(" ", errors.Select(e => $"{e.Path}: {e.Message}")));
+            return Refused<ReplaceFlowDefinitionResponse>(errors);
         var old = definition.Scope is { } scope ? EntryFlow(definition.PbxTenantId, scope.UamRefType, scope.UamRefId) : null;
         var saved = Save(definition);
         var rebound = new List<string>();

@@ -50,7 +50,7 @@ public sealed class PbxStore
     public IEnumerable<T> OfTenant<T>(string pbxTenantId, string tenantCode = null) where T : Record =>
         Table<T>().Values
             .Where(r => !string.IsNullOrEmpty(pbxTenantId) ? r.PbxTenantId == pbxTenantId
-                : string.IsNullOrEmpty(tenantCode) || string.Equals(r.TenantCode, tenantCode, StringComparison.OrdinalIgnoreCase))
+                : string.IsNullOrEmpty(tenantCode) || Reply.Is(r.TenantCode, tenantCode))
             .OrderBy(r => r.CreatedAt);
 
     /// <summary>True when a stored record of any kind names <paramref name="id"/>.</summary>

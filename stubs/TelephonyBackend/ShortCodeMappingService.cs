@@ -24,7 +24,7 @@ public sealed class ShortCodeMappingService(PbxStore store) : IShortCodeMappingS
     {
         var mappings = store.OfTenant<ShortCodeMapping>(request.PbxTenantId)
             .Where(m => request.ShortCode == null || m.ShortCode == request.ShortCode)
-            .Where(m => request.TargetType == null || string.Equals(m.TargetType, request.TargetType, StringComparison.OrdinalIgnoreCase))
+            .Where(m => request.TargetType == null || Reply.Is(m.TargetType, request.TargetType))
             .Where(m => request.TargetId == null || m.TargetId == request.TargetId);
         var (items, total) = Reply.Page(mappings, request.Page, request.PageSize);
         return Reply.Ok(new GetAllShortCodeMappingsResponse
