@@ -16,6 +16,8 @@ internal static class ContractModel
     internal static void Configure()
     {
         var model = RuntimeTypeModel.Default;
+        // A DateTime keeps its kind (UTC) on the wire, so that neither end reads it as local time.
+        model.IncludeDateTimeKind = true;
         var contracts = typeof(ContractModel).Assembly.GetTypes().Where(type => type.IsClass && !type.IsAbstract
             && !type.ContainsGenericParameters && type.IsDefined(typeof(DataContractAttribute), false)
             && type.GetConstructor(Type.EmptyTypes) != null);

@@ -88,14 +88,14 @@ public sealed class MohClassService(PbxStore store) : IMohClassService
             return Reply.NotFound<UploadMohFileResponse>("MOH class", request.PbxMohClassId);
         if (request.AudioFile is not { Length: > 0 } && string.IsNullOrWhiteSpace(request.AudioUrl))
             return Reply.Fail<UploadMohFileResponse>("INVALID_INPUT", "Either AudioFile or AudioUrl must be provided.");
-        var fileName = request.FileName ?? request.AudioUrl.Split('/', '?')[^1];
+        var fileName = request.FileName ?? Path.GetFileName(request.AudioUrl?.Split('?', '#')[0]);
         var file = new MohFile
         {
             Audio = request.AudioFile, AudioUrl = request.AudioUrl,
             Dto = new MohFileDto
             {
                 PbxFileId = store.NewId("mohfile"), PbxMohClassId = mohClass.Id, Filename = fileName,
-                FormatOriginal = Path.GetExtension(fileName).TrimStart('.').ToLowerInvariant(), FilesizeBytes = request.AudioFile?.LongLength,
+                FormatOriginal = Path.GetExtension(fileName)?.TrimStart('.').ToLowerInvariant(), FilesizeBytes = request.AudioFile?.LongLength,
                 DisplayOrder = mohClass.Files.Count + 1, Enabled = true, CreatedAt = DateTime.UtcNow,
             },
         };

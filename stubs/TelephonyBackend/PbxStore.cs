@@ -53,10 +53,23 @@ public sealed class PbxStore
                 : string.IsNullOrEmpty(tenantCode) || Reply.Is(r.TenantCode, tenantCode))
             .OrderBy(r => r.CreatedAt);
 
+    private IEnumerable<Record> Records => _tables.Values.SelectMany(table => ((System.Collections.IDictionary)table).Values.OfType<Record>());
+
+    /// <summary>The stored records of any kind that name <paramref name="id"/>.</summary>
+    public IEnumerable<Record> NamedBy(string id) => Records.Where(record => record.References.Contains(id));
+
     /// <summary>True when a stored record of any kind names <paramref name="id"/>.</summary>
-    public bool IsInUse(string id) =>
-        _tables.Values.SelectMany(table => ((System.Collections.IDictionary)table).Values.OfType<Record>())
-            .Any(record => record.References.Contains(id));
+    public bool IsInUse(string id) => NamedBy(id).Any();
+
+    /// <summary>Removes every stored record of a tenant.</summary>
+    public void RemoveTenantRecords(string pbxTenantId)
+    {
+        foreach (var table in _tables.Values.Cast<System.Collections.IDictionary>())
+        {
+            foreach (var record in table.Values.OfType<Record>().Where(r => r.PbxTenantId == pbxTenantId).ToList())
+                table.Remove(record.Id);
+        }
+    }
 }
 
 /// <summary>Answers shared by the stand-in services.</summary>

@@ -45,7 +45,9 @@ public sealed class SupervisorService(PbxStore store, PbxState state) : ISupervi
     }
 
     public Task<GenericResponse<CreateSupervisorConfigResponse>> CreateSupervisorConfig(CreateSupervisorConfigRequest request, CallContext context = default) =>
-        Reply.Ok(new CreateSupervisorConfigResponse { Config = SaveConfig(request, request.PbxTenantId, request.TenantCode), Success = true });
+        string.IsNullOrWhiteSpace(request.PbxTenantId)
+            ? Reply.Fail<CreateSupervisorConfigResponse>("INVALID_INPUT", "A supervisor configuration needs its tenant id.")
+            : Reply.Ok(new CreateSupervisorConfigResponse { Config = SaveConfig(request, request.PbxTenantId, request.TenantCode), Success = true });
 
     public Task<GenericResponse<UpdateSupervisorConfigResponse>> UpdateSupervisorConfig(UpdateSupervisorConfigRequest request, CallContext context = default) =>
         Reply.Ok(new UpdateSupervisorConfigResponse { Config = SaveConfig(request, request.PbxTenantId, request.TenantCode), Success = true });

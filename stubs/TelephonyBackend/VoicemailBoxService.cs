@@ -92,5 +92,6 @@ public sealed class VoicemailBoxService(PbxStore store) : IVoicemailBoxService
         ForwardEmails = box.ForwardEmails, IsAssigned = box.ExtensionId != null || box.UserId != null,
         GreetingAnnouncementId = box.GreetingAnnouncementId,
         GreetingAnnouncementName = store.Find<Announcement>(box.GreetingAnnouncementId)?.Name,
+        AssignedFlowIds = store.NamedBy(box.Id).Where(record => record is Flow or BuilderFlow).Select(flow => flow.Id).ToList(),
     };
 }

@@ -8,7 +8,7 @@ using ProtoBuf.Grpc;
 
 namespace TelephonyBackend;
 
-public sealed class VoipRocketPbxService(IConfiguration configuration) : IVoipRocketPbxService
+public sealed class VoipRocketPbxService(PbxStore store, IConfiguration configuration) : IVoipRocketPbxService
 {
     private const int PairingCodeLifetimeSeconds = 300;
 
@@ -18,12 +18,12 @@ public sealed class VoipRocketPbxService(IConfiguration configuration) : IVoipRo
         var userId = string.IsNullOrEmpty(request.UserId) ? Reply.Caller(context, "x-user-id") : request.UserId;
         if (string.IsNullOrEmpty(userId))
             return Reply.Fail<VoipRocketPbxConnectionResponse>("INVALID_CALLER", "A signed-in user is required.");
-        var domain = Reply.Caller(context, "x-tenant-code");
+        var tenantCode = Reply.Caller(context, "x-tenant-code");
         return Reply.Ok(new VoipRocketPbxConnectionResponse
         {
             PairingCode = RandomNumberGenerator.GetInt32(1_000_000).ToString("D6"), ExpiresInSeconds = PairingCodeLifetimeSeconds,
             MiddlewareBaseUrl = configuration["VoipMiddlewareUrl"] ?? string.Empty,
-            AccountAor = domain == null ? null : $"sip:{userId}@{domain}",
+            AccountAor = tenantCode == null ? null : $"sip:{userId}@{TelephonyService.SipDomain(store, tenantCode)}",
         });
     }
 

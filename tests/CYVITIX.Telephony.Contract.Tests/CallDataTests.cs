@@ -87,6 +87,7 @@ public class CallDataTests(GatewayFixture fixture)
         Assert.Equal(200, status);
         Assert.Equal(3, (int)body["data"]["totalCount"]);
         Assert.Equal(["cdr-3", "cdr-2"], body["data"]["records"].AsArray().Select(r => (string)r["pbxCdrId"]));
+        Assert.Equal("2026-12-02T10:00:00Z", (string)body["data"]["records"][0]["startTime"]);
 
         async Task<string[]> Ids(string query)
         {

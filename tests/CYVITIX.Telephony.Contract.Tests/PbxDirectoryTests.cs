@@ -186,8 +186,9 @@ public class PbxDirectoryTests(GatewayFixture fixture)
         Assert.Equal("", (string)body["data"]["mainFlowId"]);
         Assert.Null(body["data"]["voicemailBoxId"]);
 
-        (status, _) = await _client.SendAsync(HttpMethod.Get, $"api/v1/PbxVoicemailBox/{user["voicemailBoxId"]}?pbxTenantId=t-usr");
+        (status, body) = await _client.SendAsync(HttpMethod.Get, $"api/v1/PbxVoicemailBox/{user["voicemailBoxId"]}?pbxTenantId=t-usr");
         Assert.Equal(200, status);
+        Assert.Equal((string)user["mainFlowId"], (string)Assert.Single(body["data"]["assignedFlowIds"].AsArray()));
         (status, _) = await _client.SendAsync(HttpMethod.Get, $"api/v1/Telephony/flow/{user["mainFlowId"]}");
         Assert.Equal(200, status);
 

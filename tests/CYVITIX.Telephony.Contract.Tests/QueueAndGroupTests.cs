@@ -204,9 +204,12 @@ public class QueueAndGroupTests(GatewayFixture fixture)
         Assert.Equal(200, status);
         Assert.Equal(mp3.Length, (long)uploaded["data"]["file"]["filesizeBytes"]);
         var fileId = (string)uploaded["data"]["file"]["pbxFileId"];
-        (status, body) = await _client.SendAsync(HttpMethod.Post, $"api/v1/PbxMoh/{id}/files", new { pbxTenantId = "t-mohf", audioUrl = "https://audio.test/loop.wav" });
+        (status, body) = await _client.SendAsync(HttpMethod.Post, $"api/v1/PbxMoh/{id}/files", new { pbxTenantId = "t-mohf", audioUrl = "https://audio.test/loop.wav?sig=abc" });
         Assert.Equal(200, status);
-        Assert.Equal("loop.wav", (string)body["data"]["file"]["filename"]);
+        Assert.Equal(("loop.wav", "wav"), ((string)body["data"]["file"]["filename"], (string)body["data"]["file"]["formatOriginal"]));
+        (status, body) = await _client.SendAsync(HttpMethod.Post, $"api/v1/PbxMoh/{id}/files", new { pbxTenantId = "t-mohf", audioFile = mp3 });
+        Assert.Equal(200, status);
+        Assert.Null(body["data"]["file"]["filename"]);
 
         (status, body) = await _client.SendAsync(HttpMethod.Post, $"api/v1/PbxMoh/{id}/files/upload", Upload("song.mp3", Encoding.ASCII.GetBytes("plain text")));
         Assert.Equal(400, status);

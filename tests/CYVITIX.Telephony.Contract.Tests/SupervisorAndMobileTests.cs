@@ -15,6 +15,8 @@ public class SupervisorAndMobileTests(GatewayFixture fixture)
         var (status, body) = await _client.SendAsync(HttpMethod.Post, $"{Base}/config", new { pbxTenantId = "t-cfg", bargeEnabled = false, supervisorJoinTone = true });
         Assert.Equal(200, status);
         Assert.False((bool)body["data"]["config"]["bargeEnabled"]);
+        (status, body) = await _client.SendAsync(HttpMethod.Post, $"{Base}/config", new { whisperEnabled = false });
+        Assert.Equal((400, "INVALID_INPUT"), (status, (string)body["error"]["errorCode"]));
 
         (status, _) = await _client.SendAsync(HttpMethod.Put, $"{Base}/config/t-cfg", new { listenEnabled = false });
         Assert.Equal(200, status);
@@ -130,5 +132,12 @@ public class SupervisorAndMobileTests(GatewayFixture fixture)
         Assert.Equal("sip:u1@acme", (string)body["data"]["accountAor"]);
         Assert.Matches("^[0-9]{6}$", (string)body["data"]["pairingCode"]);
         Assert.True((int)body["data"]["expiresInSeconds"] > 0);
+
+        await _client.SendAsync(HttpMethod.Post, "api/v1/Telephony/tenant-setting", new { name = "Voip", tenantCode = "voip", domain = "voip.example.com" });
+        using var caller = new HttpClient { BaseAddress = _client.BaseAddress };
+        caller.DefaultRequestHeaders.Add("X-User-Id", "u1");
+        caller.DefaultRequestHeaders.Add("X-Tenant-Code", "voip");
+        (_, body) = await caller.SendAsync(HttpMethod.Get, "api/v1/VoipRocketPbx/connection");
+        Assert.Equal("sip:u1@voip.example.com", (string)body["data"]["accountAor"]);
     }
 }

@@ -46,11 +46,14 @@ public class TelephonyControllerTests(GatewayFixture fixture)
         (_, body) = await _client.SendAsync(HttpMethod.Get, $"api/v1/Telephony/tenant?id={id}");
         Assert.Equal("Initech Ltd", (string)body["data"]["name"]);
 
-        (status, _) = await _client.SendAsync(HttpMethod.Delete, $"api/v1/Telephony/tenant/{id}");
+        await _client.SendAsync(HttpMethod.Post, "api/v1/PbxTimeGroup", new { pbxTenantId = id, name = "Office" });
+        (status, _) = await _client.SendAsync(HttpMethod.Delete, $"api/v1/Telephony/tenant/{id}?cascadeDelete=true");
         Assert.Equal(200, status);
         (status, body) = await _client.SendAsync(HttpMethod.Get, $"api/v1/Telephony/tenant?id={id}");
         Assert.Equal(400, status);
         Assert.Equal("NOT_FOUND", (string)body["error"]["errorCode"]);
+        (_, body) = await _client.SendAsync(HttpMethod.Get, $"api/v1/PbxTimeGroup?pbxTenantId={id}");
+        Assert.Equal(0, (int)body["data"]["total"]);
     }
 
     [Fact]

@@ -144,7 +144,8 @@ public class CreateSupervisorExtensionRequest
     public bool? CanBarge { get; set; }
 
     /// <summary>
-    /// Null leaves the list as it is; an empty list allows none.
+    /// Null leaves the list as it is. Protobuf does not carry an empty list distinctly from an absent
+    /// one, so an empty list also leaves it as it is.
     /// </summary>
     [DataMember(Order = 9)]
     public List<string>? AllowedExtensions { get; set; }
@@ -192,7 +193,8 @@ public class UpdateSupervisorExtensionRequest
     public bool? CanBarge { get; set; }
 
     /// <summary>
-    /// Null leaves the list as it is; an empty list allows none.
+    /// Null leaves the list as it is. Protobuf does not carry an empty list distinctly from an absent
+    /// one, so an empty list also leaves it as it is.
     /// </summary>
     [DataMember(Order = 10)]
     public List<string>? AllowedExtensions { get; set; }
