@@ -97,7 +97,8 @@ namespace cyvitix.telephony.contract.Controllers
             }
             catch (Exception ex)
             {
-                return BadRequest("Failed to process the incoming voice call. " + ex.ToString());
+                _logger.LogError(ex, "[{Method}] Failed to issue SIP token", nameof(GetToken));
+                return BadRequest("Failed to process the incoming voice call. " + ex.Message);
             }
         }
 

@@ -221,6 +221,9 @@ public class FlowBuilderTests(GatewayFixture fixture)
 
         Assert.Contains("\"arguments\":null", JsonSerializer.Serialize(new FlowDefinitionStepDto { Arguments = [] }, web));
         Assert.Null(JsonSerializer.Deserialize<FlowDefinitionStepDto>("""{"arguments":{}}""", web).Arguments);
-        Assert.Contains("\"v\":\"1.5\"", JsonSerializer.Serialize(new FlowDefinitionStepDto { Arguments = new() { ["v"] = "1.5" } }, web));
+        var kept = JsonSerializer.Serialize(new FlowDefinitionStepDto { Arguments = new() { ["v"] = "1.5", ["zeros"] = "007", ["b"] = " true" } }, web);
+        Assert.Contains("\"v\":\"1.5\"", kept);
+        Assert.Contains("\"zeros\":\"007\"", kept);
+        Assert.Contains("\"b\":\" true\"", kept);
     }
 }

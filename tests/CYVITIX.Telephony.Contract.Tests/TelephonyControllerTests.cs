@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 
 namespace CYVITIX.Telephony.Contract.Tests;
@@ -74,6 +76,23 @@ public class TelephonyControllerTests(GatewayFixture fixture)
         {
             var (status, _) = await client.SendAsync(HttpMethod.Get, "api/v1/Telephony/token");
             Assert.Equal(503, status);
+        }
+    }
+
+    [Fact]
+    public async Task AFailedTokenCallAnswers400WithoutTheStackTrace()
+    {
+        var closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        var port = ((IPEndPoint)closed.LocalEndpoint).Port;
+        closed.Stop();
+        var (gateway, client) = await GatewayFixture.StartGatewayAsync($"http://127.0.0.1:{port}");
+        await using (gateway)
+        {
+            var (status, body) = await client.SendAsync(HttpMethod.Get, "api/v1/Telephony/token");
+            Assert.Equal(400, status);
+            Assert.Contains("Unavailable", (string)body);
+            Assert.DoesNotContain("   at ", (string)body);
         }
     }
 }

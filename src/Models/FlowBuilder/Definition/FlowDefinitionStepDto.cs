@@ -77,17 +77,18 @@ public sealed class FlowDefinitionStepArgumentsJsonConverter : JsonConverter<Dic
         }
 
 
-        // Only whole numbers in int range become JSON numbers; "1.5" or a value past int range
-        // falls through and is written as a string.
-        if (int.TryParse(raw, NumberStyles.Integer, CultureInfo.InvariantCulture, out var integer))
+        // Only whole numbers in int range, written in their plain form, become JSON numbers; "1.5",
+        // "007", "+1", " 5" or a value past int range falls through and is written as a string.
+        if (int.TryParse(raw, NumberStyles.Integer, CultureInfo.InvariantCulture, out var integer)
+            && integer.ToString(CultureInfo.InvariantCulture) == raw)
         {
             writer.WriteNumberValue(integer);
             return;
         }
 
 
-        // bool.TryParse ignores case, so "true", "True" and "TRUE" all become a JSON boolean.
-        if (bool.TryParse(raw, out var boolean))
+        // Case is ignored, so "true", "True" and "TRUE" all become a JSON boolean; " true" stays text.
+        if (bool.TryParse(raw, out var boolean) && string.Equals(boolean.ToString(), raw, StringComparison.OrdinalIgnoreCase))
         {
             writer.WriteBooleanValue(boolean);
             return;
