@@ -82,7 +82,7 @@ namespace cyvitix.telephony.contract.Controllers
                 if (formFile != null && formFile.Length > 0L)
                     audioData = await ProcessAudioFileAsync(formFile, cancellationToken).ConfigureAwait(false);
 
-                var gRequest = new CreateAnnouncementRequest
+                var createRequest = new CreateAnnouncementRequest
                 {
                     PbxTenantId     = request.PbxTenantId,
                     TenantCode      = request.TenantCode,
@@ -94,7 +94,7 @@ namespace cyvitix.telephony.contract.Controllers
                     AudioFile       = audioData,
                 };
 
-                var response = await announcementService.CreateAnnouncement(gRequest, context)
+                var response = await announcementService.CreateAnnouncement(createRequest, context)
                     .ConfigureAwait(false);
 
                 return FormatDataResponse(response, nameof(Upload));
@@ -229,13 +229,11 @@ namespace cyvitix.telephony.contract.Controllers
                 // A null IsError counts as success, so the result goes out as 200.
                 if (result.IsError.GetValueOrDefault())
                 {
-                    var gen = result;
-
                     // Only this error code becomes 409 Conflict, compared without regard to case;
                     // every other error result becomes 400 with the full response body.
-                    if (string.Equals(gen.Error?.ErrorCode, "PBX_ASSET_IN_USE",
+                    if (string.Equals(result.Error?.ErrorCode, "PBX_ASSET_IN_USE",
                             StringComparison.OrdinalIgnoreCase))
-                        return StatusCode(StatusCodes.Status409Conflict, gen);
+                        return StatusCode(StatusCodes.Status409Conflict, result);
 
                     return BadRequest(result);
                 }

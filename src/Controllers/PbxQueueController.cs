@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using CYVITIX.Service.Base.Controllers;
@@ -320,7 +321,7 @@ namespace cyvitix.telephony.contract.Controllers
                     // Conflict detection looks only at the error code, compared without regard to
                     // case. A code outside the set, or an error result with no Error object, falls
                     // through to 400.
-                    return IsConflict(result.Error) ? StatusCode(409, result) : BadRequest(result);
+                    return IsConflict(result.Error) ? StatusCode(StatusCodes.Status409Conflict, result) : BadRequest(result);
                 }
 
                 return Ok(result);

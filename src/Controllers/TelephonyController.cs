@@ -82,7 +82,7 @@ namespace cyvitix.telephony.contract.Controllers
                 var telephonyService = await _telephonyDiscovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
                 if (telephonyService == null)
                     return FormatResponse(
-                        new ServiceNotAvaliableResponse($"{nameof(ITelephonyService)}"),
+                        new ServiceNotAvaliableResponse(nameof(ITelephonyService)),
                         nameof(GetToken));
 
                 var context = ConfigureCallContext(_requestData, cancellationToken);
@@ -119,7 +119,7 @@ namespace cyvitix.telephony.contract.Controllers
                 var telephonyService = await _telephonyDiscovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
                 if (telephonyService == null)
                     return FormatResponse(
-                        new ServiceNotAvaliableResponse($"{nameof(ITelephonyService)}"),
+                        new ServiceNotAvaliableResponse(nameof(ITelephonyService)),
                         nameof(GetTokenByOrg));
 
                 var context = ConfigureCallContext(_requestData, cancellationToken);
@@ -151,7 +151,7 @@ namespace cyvitix.telephony.contract.Controllers
                 var telephonyService = await _telephonyDiscovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
                 if (telephonyService == null)
                     return FormatResponse(
-                        new ServiceNotAvaliableResponse($"{nameof(ITelephonyService)}"),
+                        new ServiceNotAvaliableResponse(nameof(ITelephonyService)),
                         nameof(AddTenant));
 
                 var context = ConfigureCallContext(_requestData, cancellationToken);
@@ -188,7 +188,7 @@ namespace cyvitix.telephony.contract.Controllers
                 var telephonyService = await _telephonyDiscovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
                 if (telephonyService == null)
                     return FormatResponse(
-                        new ServiceNotAvaliableResponse($"{nameof(ITelephonyService)}"),
+                        new ServiceNotAvaliableResponse(nameof(ITelephonyService)),
                         nameof(CreateAnnouncement));
 
                 var context = ConfigureCallContext(_requestData, cancellationToken);
@@ -230,7 +230,7 @@ namespace cyvitix.telephony.contract.Controllers
                 var telephonyService = await _telephonyDiscovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
                 if (telephonyService == null)
                     return FormatResponse(
-                        new ServiceNotAvaliableResponse($"{nameof(ITelephonyService)}"),
+                        new ServiceNotAvaliableResponse(nameof(ITelephonyService)),
                         nameof(UpdateAnnouncement));
 
                 var context = ConfigureCallContext(_requestData, cancellationToken);
@@ -275,7 +275,7 @@ namespace cyvitix.telephony.contract.Controllers
                 var telephonyService = await _telephonyDiscovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
                 if (telephonyService == null)
                     return FormatResponse(
-                        new ServiceNotAvaliableResponse($"{nameof(ITelephonyService)}"),
+                        new ServiceNotAvaliableResponse(nameof(ITelephonyService)),
                         nameof(GetAnnouncement));
 
                 var context = ConfigureCallContext(_requestData, cancellationToken);
@@ -323,7 +323,7 @@ namespace cyvitix.telephony.contract.Controllers
                 var telephonyService = await _telephonyDiscovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
                 if (telephonyService == null)
                     return FormatResponse(
-                        new ServiceNotAvaliableResponse($"{nameof(ITelephonyService)}"),
+                        new ServiceNotAvaliableResponse(nameof(ITelephonyService)),
                         nameof(DeleteAnnouncement));
 
                 var context = ConfigureCallContext(_requestData, cancellationToken);
@@ -369,7 +369,7 @@ namespace cyvitix.telephony.contract.Controllers
                 var telephonyService = await _telephonyDiscovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
                 if (telephonyService == null)
                     return FormatResponse(
-                        new ServiceNotAvaliableResponse($"{nameof(ITelephonyService)}"),
+                        new ServiceNotAvaliableResponse(nameof(ITelephonyService)),
                         nameof(CreateTimeGroup));
 
                 var context = ConfigureCallContext(_requestData, cancellationToken);
@@ -411,7 +411,7 @@ namespace cyvitix.telephony.contract.Controllers
                 var telephonyService = await _telephonyDiscovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
                 if (telephonyService == null)
                     return FormatResponse(
-                        new ServiceNotAvaliableResponse($"{nameof(ITelephonyService)}"),
+                        new ServiceNotAvaliableResponse(nameof(ITelephonyService)),
                         nameof(UpdateTimeGroup));
 
                 var context = ConfigureCallContext(_requestData, cancellationToken);
@@ -454,7 +454,7 @@ namespace cyvitix.telephony.contract.Controllers
                 var telephonyService = await _telephonyDiscovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
                 if (telephonyService == null)
                     return FormatResponse(
-                        new ServiceNotAvaliableResponse($"{nameof(ITelephonyService)}"),
+                        new ServiceNotAvaliableResponse(nameof(ITelephonyService)),
                         nameof(GetTimeGroup));
 
                 var context = ConfigureCallContext(_requestData, cancellationToken);
@@ -501,7 +501,7 @@ namespace cyvitix.telephony.contract.Controllers
                 var telephonyService = await _telephonyDiscovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
                 if (telephonyService == null)
                     return FormatResponse(
-                        new ServiceNotAvaliableResponse($"{nameof(ITelephonyService)}"),
+                        new ServiceNotAvaliableResponse(nameof(ITelephonyService)),
                         nameof(DeleteTimeGroup));
 
                 var context = ConfigureCallContext(_requestData, cancellationToken);
@@ -1688,7 +1688,7 @@ namespace cyvitix.telephony.contract.Controllers
             var service = await discovery.GetServiceAsync(cancellationToken).ConfigureAwait(false);
             if (service == null)
                 return (default(T), FormatResponse(
-                    new ServiceNotAvaliableResponse($"{serviceName}"),
+                    new ServiceNotAvaliableResponse(serviceName),
                     nameof(ResolveDiscoverableServiceAsync)));
             return (service, null);
         }
