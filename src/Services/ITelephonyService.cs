@@ -22,7 +22,7 @@ public interface ITelephonyService
     Task<GenericResponse<GetSipTokenResponse>> GetSipToken(GetSipTokenRequest sipTokenRequest, CallContext context = default);
 
     /// <summary>
-    /// Returns a telepheny SIP registration token for the given organisation's telephony extension({OrgCode}-PHONE).
+    /// Returns a telephony SIP registration token for the given organisation's telephony extension({OrgCode}-PHONE).
     /// </summary>
     [OperationContract]
     Task<GenericResponse<GetSipTokenResponse>> GetSipTokenByOrg(GetSipTokenByOrgRequest request, CallContext context = default);

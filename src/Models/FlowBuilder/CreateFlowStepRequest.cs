@@ -40,13 +40,13 @@ public class CreateFlowStepRequest
     /// <summary>Optional condition expression the step's <see cref="Enabled"/> flag must also
     /// come true against <c>runtimeFacts</c> on every Stasis start (for example
     /// <c>runtime.caller.departmentRequired == false</c>); responsible for any conditional
-    /// behaviour, independent of <see cref="Enabled"/> (ivr.2)</summary>
+    /// behaviour, independent of <see cref="Enabled"/></summary>
     [DataMember(Order = 7)]
     public string? ConditionExpr { get; set; }
 
     /// <summary>Whether the flow step is active (default true). <c>false</c> is a persisted,
     /// administrator-disabled state regardless of <see cref="ConditionExpr"/>; <c>true</c> means the flow step is
-    /// currently switched on and <see cref="ConditionExpr"/>, if set, is what actually decides whether it runs (ivr.2)</summary>
+    /// currently switched on and <see cref="ConditionExpr"/>, if set, is what actually decides whether it runs</summary>
     [DataMember(Order = 8)]
     public bool? Enabled { get; set; }
 }

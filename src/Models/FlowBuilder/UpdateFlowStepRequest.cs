@@ -40,12 +40,12 @@ public class UpdateFlowStepRequest
     [DataMember(Order = 7)]
     public Dictionary<string, object>? Arguments { get; set; }
 
-    /// <summary>New condition expression (optional, ivr.2)</summary>
+    /// <summary>New condition expression (optional)</summary>
     [DataMember(Order = 8)]
     public string? ConditionExpr { get; set; }
 
     /// <summary>New enabled state (optional). Omitted means no change; present `false` disables
-    /// the flow step across engines and is independent of <see cref="ConditionExpr"/> (ivr.2)</summary>
+    /// the flow step across engines and is independent of <see cref="ConditionExpr"/></summary>
     [DataMember(Order = 9)]
     public bool? Enabled { get; set; }
 }

@@ -10,7 +10,7 @@ namespace cyvitix.telephony.contract.Models.FlowBuilder.Definition;
 /// but clients may send typed JSON values (for example <c>"jumpToSupervisor": false</c>) or a JSON
 /// array (for example <c>"agent_departments"</c>). Normalize kind types: existing
 /// <c>string</c> stays exactly as written; booleans, numbers, arrays, and objects serialize to
-/// their JSON forms. Full round-trip raw preservation is out of scope (KI-015).
+/// their JSON forms. Full round-trip raw preservation is out of scope.
 /// </summary>
 public sealed class FlowDefinitionStepArgumentsJsonConverter : JsonConverter<Dictionary<string, string>?>
 {
@@ -179,7 +179,7 @@ public class FlowDefinitionStepDto
     public string Application { get; set; } = string.Empty;
 
     /// <summary>
-    /// JSON arguments. String-valued entries keep their exact text (KI-015); booleans,
+    /// JSON arguments. String-valued entries keep their exact text; booleans,
     /// numbers, arrays, and objects normalize to JSON for legacy <c>string</c> kind types.
     /// </summary>
     [DataMember(Order = 5)]
