@@ -25,11 +25,11 @@ public class PbxMohController : ApiController
 {
     private readonly IDiscoverableService<IMohClassService> _mohClassDiscovery;
     private readonly IRequestData _requestData;
-    private readonly Microsoft.Extensions.Logging.ILogger<PbxMohController> _logger;
+    private readonly ILogger<PbxMohController> _logger;
 
     public PbxMohController(
         IDiscoverableService<IMohClassService> mohClassDiscovery,
-        Microsoft.Extensions.Logging.ILogger<PbxMohController> logger,
+        ILogger<PbxMohController> logger,
         IRequestData requestData) : base(logger)
     {
         _mohClassDiscovery = mohClassDiscovery;
@@ -178,7 +178,7 @@ public class PbxMohController : ApiController
 
         // The context is built once and used for the single backend call. It carries the request
         // data and the cancellation token.
-        ProtoBuf.Grpc.CallContext context = ConfigureCallContext(_requestData, cancellationToken);
+        CallContext context = ConfigureCallContext(_requestData, cancellationToken);
 
         try
         {
